@@ -38,7 +38,7 @@ public class GameScene : SceneCtrl
 	private float cd = 0.0f;
 
 
-	public static System.Collections.Generic.List<Player> ListPlayers = new System.Collections.Generic.List<Player>();
+	public static System.Collections.Generic.List<SJPlayer> ListPlayers = new System.Collections.Generic.List<SJPlayer>();
 
 	public Camera uicam;
 	public Canvas canvas;
@@ -171,13 +171,13 @@ public class GameScene : SceneCtrl
 			Tip.gameObject.SetActive(false);
 			return;
 		}
-		// Uses GameCtrl's main player as the origin for the offset.
-		tempdis = target.transform.position - GameCtrl.instance.MainPlayer.transform.position;
+		// Uses the human fighter, players[0], as the origin for the offset.
+		tempdis = target.transform.position - SJGameCtrl.ins.players[0].transform.position;
 		if (tempdis.magnitude > 40)
 		{
 			// Targets farther than 40 world units are pulled in to a point 40 units along the same
 			// direction, so the arrow keeps the bearing but the screen projection stays finite.
-			tempdis = GameCtrl.instance.MainPlayer.transform.position + tempdis.normalized * 40;
+			tempdis = SJGameCtrl.ins.players[0].transform.position + tempdis.normalized * 40;
 		}
 		else
 		{
