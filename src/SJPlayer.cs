@@ -49,8 +49,8 @@ public class SJPlayer : MonoBehaviour
     {
         playerState = PlayerState.Running;
         needChangeDir = false;
-        // Random.Range with ints gives 0–359, but Cos and Sin below read the angle as radians.
-        OpponentAngle = Random.Range(0, 360);
+        // The heading is in radians, as Cos and Sin below read it.
+        OpponentAngle = Random.Range(0, 360) * Mathf.Deg2Rad;
         nameText.text = _name;
         SkinnedMeshRenderer temp = GetComponentInChildren<SkinnedMeshRenderer>();
         Material tempM = GameObject.Instantiate(m_material);
@@ -73,9 +73,8 @@ public class SJPlayer : MonoBehaviour
                 _dir.x = transform.position.x - midPoint.position.x;
                 _dir.z = transform.position.z- midPoint.position.z;
                 _dir = _dir.normalized;
-                // Acos only returns 0 to π, so the heading always has non-negative z; outward
-                // motion on the negative-z side is not reproduced.
-                OpponentAngle = Mathf.Acos(_dir.x);
+                // Atan2 keeps the quadrant, so the heading points outward on every side.
+                OpponentAngle = Mathf.Atan2(_dir.z, _dir.x);
                 
                 _dir.x = Mathf.Cos(OpponentAngle);
                 _dir.z = Mathf.Sin(OpponentAngle);
@@ -96,7 +95,7 @@ public class SJPlayer : MonoBehaviour
 
             if (playerState != PlayerState.beAttack)
             {
-                // After hitting a wall, head roughly away from the contact point with up to ±45
+                // After hitting a wall, head roughly away from the contact point with up to ±45°
                 // added to the angle.
                 if (needChangeDir)
                 {
@@ -104,17 +103,17 @@ public class SJPlayer : MonoBehaviour
                     _dir.x = transform.position.x - cliderdir.x;
                     _dir.z = transform.position.z - cliderdir.z;
                     _dir = _dir.normalized;
-                    OpponentAngle = Mathf.Acos(_dir.x);
-                    OpponentAngle += Random.Range(-45, 45);
+                    OpponentAngle = Mathf.Atan2(_dir.z, _dir.x);
+                    OpponentAngle += Random.Range(-45, 45) * Mathf.Deg2Rad;
                 }
                 else
                 {
                     if (!changeDirCD)
                     {
                           
-                        // Random drift biased to negative turns: half the time −6 to 0, otherwise
-                        // 0 to +2.7. The cooldown timer limits it to once every 0.5–3 s.
-                        OpponentAngle +=  0.3f * (Random.Range(0,100) < 50 ? Random.Range(-20, 0) : Random.Range(0, 10));
+                        // Random drift biased to negative turns: half the time −6° to 0, otherwise
+                        // 0 to +2.7°. The cooldown timer limits it to once every 0.5–3 s.
+                        OpponentAngle +=  0.3f * (Random.Range(0,100) < 50 ? Random.Range(-20, 0) : Random.Range(0, 10)) * Mathf.Deg2Rad;
                         changeDirCD = true;
                         TimerManager.AddTimer("ChangeCD" + GetInstanceID(), Random.Range(0.5f,3), (object[] args) =>
                         {
@@ -345,7 +344,7 @@ public class SJPlayer : MonoBehaviour
     {
         if (m_parent != null && m_parent.hitedPlayer != null)
         {
-            OpponentAngle = Random.Range(0, 360);
+            OpponentAngle = Random.Range(0, 360) * Mathf.Deg2Rad;
             if(!isOpponent){
                 TimerManager.Destroy("kouqili");
                 GameScene.instance.qiliRoot.SetActive(false);

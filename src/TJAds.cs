@@ -331,6 +331,25 @@ public static class TJAds
     //展示奖励广告
     public static void ShowReward(Param param)
     {
+        Debug.LogWarning("TJAds.ShowReward");
+        switch (Application.platform)
+        {
+            case RuntimePlatform.Android:
+            case RuntimePlatform.IPhonePlayer:
+                {
+                    // The first reward slot with a ready provider shows; with none ready, reward3's
+                    // empty queue gives the caller no-ad.
+                    if (ReadyAds(param, Type.reward1).Count > 0)
+                        ShowAds(param, Type.reward1);
+                    else if (ReadyAds(param, Type.reward2).Count > 0)
+                        ShowAds(param, Type.reward2);
+                    else
+                        ShowAds(param, Type.reward3);
+                }
+                break;
+            default:
+                break;
+        }
     }
 
     public static bool freeAd

@@ -55,13 +55,34 @@ public class test : MonoBehaviour
 
     public void Pay1()
     {
+        Pay(1);
     }
 
     public void Pay2()
     {
+        Pay(2);
     }
 
     public void Pay3()
     {
+        Pay(3);
+    }
+
+    // Buys one test product at that price and logs the outcome.
+    void Pay(int price)
+    {
+        TJIap.Param param = new TJIap.Param();
+        param.product.price = price;
+        param.product.name = "测试" + price;
+        param.product.description = "测试" + price;
+        param.cbi.Add(VELMENEX.DevKit.EventType.发放奖励, () =>
+        {
+            Debug.Log("发放奖励");
+        });
+        param.cbi.Add(VELMENEX.DevKit.EventType.不发奖励, () =>
+        {
+            Debug.Log("不发奖励");
+        });
+        TJIap.Purchase(param);
     }
 }

@@ -37,4 +37,11 @@ static class Play
     {
         return SJGameCtrl.ins.players[index];
     }
+
+    // Tries the grab until the half chance lets it through.
+    public static void Grab(SJPlayer by, SJPlayer target)
+    {
+        for (int i = 0; i < 50 && by.hitedPlayer != target; i++)
+            by.AttackSuccess(target);
+    }
 }
