@@ -1,7 +1,27 @@
+using UnityEngine;
 using Xunit;
 
 public class KitTests
 {
+    class Quitter : MonoBehaviour, TJApp.IQuit
+    {
+        public int calls;
+        public void Quit() { calls++; }
+    }
+
+    [Fact]
+    public void EscapeQuitsThroughIQuitElseTheKitTools()
+    {
+        Play.Start();
+        Play.Run("key Escape");
+        Assert.True(Application.quitRequested);
+        Application.quitRequested = false;
+        Quitter quitter = VELMENEX.DevKit.TJDK.GO.AddComponent<Quitter>();
+        Play.Run("key Escape");
+        Assert.Equal(1, quitter.calls);
+        Assert.False(Application.quitRequested);
+    }
+
     [Fact]
     public void TestScreenLogsChannelAndRunsItsButtons()
     {

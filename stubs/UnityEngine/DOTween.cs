@@ -44,7 +44,7 @@ namespace DG.Tweening
                     continue;
                 }
                 t.elapsed = Math.Min(t.elapsed + dt, t.duration);
-                t.apply(Eased(t.ease, t.elapsed / t.duration));
+                t.apply(t.elapsed < t.duration ? Eased(t.ease, t.elapsed / t.duration) : 1);
                 if (t.elapsed < t.duration) continue;
                 running.Remove(t);
                 if (t.onComplete != null) t.onComplete();
