@@ -80,6 +80,7 @@ public class GameScene : SceneCtrl
 	public void ShowSizeUp()
 	{
 		SizeUp.SetActive(true);
+		TimerManager.Destroy("waitShowSizeUp");
 		TimerManager.AddDelayTimer("waitShowSizeUp", 1f, (args) =>
 		{
 			SizeUp.SetActive(false);

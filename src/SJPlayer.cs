@@ -271,7 +271,7 @@ public class SJPlayer : MonoBehaviour
             hitedPlayer.BreakAttack();
             hitedPlayer.m_collider.enabled = false;
             if(!hitedPlayer.isOpponent){
-                qili = 0;
+                hitedPlayer.qili = 0;
                 GameScene.instance.qiliRoot.SetActive(true);
             }
 
@@ -298,7 +298,7 @@ public class SJPlayer : MonoBehaviour
             // Held AI fighters break free on their own after 0.5–3 s; the human has to tap
             // instead.
             TimerManager.AddDelayTimer("waitzhengtuo" + player.GetInstanceID(), Random.Range(0.5f,3), (object[] arfs)=>{
-                if (hitedPlayer != null && hitedPlayer.isOpponent)
+                if (hitedPlayer == player && hitedPlayer.isOpponent)
                 {
                     hitedPlayer.ZhengTuo();
                 }
@@ -313,13 +313,14 @@ public class SJPlayer : MonoBehaviour
         _dir.y = 1;
         hitedPlayer.PlayerRig.isKinematic = false;
         if(!hitedPlayer.isOpponent){
-            qili = 0;
+            hitedPlayer.qili = 0;
             TimerManager.Destroy("kouqili");
             GameScene.instance.qiliRoot.SetActive(false);
         }
         // Subtraction removes the flag only when it is set; every path that clears beAttack sets
         // FreezePositionY first.
         hitedPlayer.PlayerRig.constraints -= RigidbodyConstraints.FreezePositionY;
+        TimerManager.Destroy("waitzhengtuo" + hitedPlayer.GetInstanceID());
         SJPlayer temp = hitedPlayer;
         // The collider comes back 0.1 s after the throw so it doesn't hit the thrower on release;
         // temp holds the reference because hitedPlayer is cleared below.

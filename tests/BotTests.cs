@@ -71,5 +71,14 @@ public class BotTests
         Assert.Null(holder.hitedPlayer);
         Assert.Equal(SJPlayer.PlayerState.Running, escaper.playerState);
         Assert.Equal(holder.playerRoot, escaper.transform.parent);
+
+        // A thrown fighter's break-free timer leaves the next one grabbed alone.
+        SJPlayer human = Play.Fighter(0), next = Play.Fighter(5);
+        Play.Grab(human, Play.Fighter(6));
+        Play.Run("click Player0 PlayerClick");
+        Play.Grab(human, next);
+        TimerManager.Destroy("waitzhengtuo" + next.GetInstanceID());
+        Play.Run("wait 3");
+        Assert.Equal(next, human.hitedPlayer);
     }
 }

@@ -30,6 +30,16 @@ public class HumanTests
         Assert.Equal(SJPlayer.PlayerState.Running, human.playerState);
         Assert.Null(grabber.hitedPlayer);
         Assert.False(GameScene.instance.qiliRoot.activeSelf);
+
+        // Strength left when thrown doesn't carry over to the next grab.
+        Play.Grab(grabber, human);
+        Play.Run("click Player0 PlayerClick", "click Player0 PlayerClick", "click Player0 PlayerClick");
+        grabber.ThrowPlayer();
+        Play.Run("collide Player0 Ground");
+        Play.Grab(grabber, human);
+        Play.Run("click Player0 PlayerClick", "wait 0.3");
+        Assert.Equal(SJPlayer.PlayerState.beAttack, human.playerState);
+        Assert.True(bar.fillAmount < 0.3f);
     }
 
     [Fact]

@@ -38,6 +38,8 @@ public class ScreenTests
         Assert.Equal(1f, game.killRoot.transform.localScale.x);
         Play.Run("wait 1.5");
         Assert.Equal(0f, game.killRoot.transform.localScale.x);
+        Play.Run("click Game ShowSizeUp", "wait 0.6", "click Game ShowSizeUp", "wait 0.6");
+        Assert.True(game.SizeUp.activeSelf);
 
         RectTransform arrow = (RectTransform)new GameObject("Arrow", typeof(RectTransform)).transform;
         Transform target = Play.Fighter(5).transform;
