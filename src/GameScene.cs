@@ -231,9 +231,9 @@ public class GameScene : SceneCtrl
 			// Atan alone only covers -90 to 90 degrees, so the sign of x chooses the half-turn
 			// offset that points the arrow outward.
 			if (targetPos.x > 0)
-				temprotate.z = Mathf.Atan(targetPos.y / targetPos.x) * 57.29578f - 90;
+				temprotate.z = Mathf.Atan(targetPos.y / targetPos.x) * Mathf.Rad2Deg - 90;
 			else
-				temprotate.z = Mathf.Atan(targetPos.y / targetPos.x) * 57.29578f + 90;
+				temprotate.z = Mathf.Atan(targetPos.y / targetPos.x) * Mathf.Rad2Deg + 90;
 			Tip.eulerAngles = temprotate;
 			Tip.gameObject.SetActive(true);
 		}
@@ -250,7 +250,7 @@ public class GameScene : SceneCtrl
 		qiliImage.DOKill();
 		// value is read as a percent, 0 to 100, and mapped to a fill of 0 to 1; DOKill stops an
 		// earlier fill tween first.
-		qiliImage.DOFillAmount((float)value / 100f, 0.2f);
+		qiliImage.DOFillAmount(value / 100f, 0.2f);
 	}
 
 	public void SyncKillCount()
