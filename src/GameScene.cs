@@ -100,10 +100,10 @@ public class GameScene : SceneCtrl
 			startCount[i].SetActive(i == 2);
 		SJPlayer.mainPlaterKillcount = 0;
 		SyncKillCount();
-		TimerManager.AddDelayTimer("delay", 0.5f, (artt) =>
+		TimerManager.AddDelayTimer("delay", 0.5f, (args) =>
 		{
 			int countindex = 2;
-			TimerManager.AddTimerRepeat("countindex", 1f, (args) =>
+			TimerManager.AddTimerRepeat("countindex", 1f, (args2) =>
 			{
 				countindex--;
 				if (countindex >= 0)

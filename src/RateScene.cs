@@ -37,7 +37,7 @@ public class RateScene : SceneCtrl
 		}
         // Two shields are added 0.5 seconds after the rate request, whatever the store call
         // returns, and then the prompt closes.
-        TimerManager.AddDelayTimer("delayGet", 0.5f, (EventArgs) => {
+        TimerManager.AddDelayTimer("delayGet", 0.5f, (args) => {
             int count = PlayerPrefs.GetInt("hudunCount", 0);
             count += 2;
             PlayerPrefs.SetInt("hudunCount", count);

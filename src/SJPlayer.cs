@@ -297,7 +297,7 @@ public class SJPlayer : MonoBehaviour
             });
             // Held AI fighters break free on their own after 0.5–3 s; the human has to tap
             // instead.
-            TimerManager.AddDelayTimer("waitzhengtuo" + player.GetInstanceID(), Random.Range(0.5f,3), (object[] arfs)=>{
+            TimerManager.AddDelayTimer("waitzhengtuo" + player.GetInstanceID(), Random.Range(0.5f,3), (object[] args)=>{
                 if (hitedPlayer == player && hitedPlayer.isOpponent)
                 {
                     hitedPlayer.ZhengTuo();
@@ -325,7 +325,7 @@ public class SJPlayer : MonoBehaviour
         // The collider comes back 0.1 s after the throw so it doesn't hit the thrower on release;
         // temp holds the reference because hitedPlayer is cleared below.
         TimerManager.AddDelayTimer("waitm_colliderOpen" + hitedPlayer.GetInstanceID(),0.1f,
-        (object[] arfs)=>{
+        (object[] args)=>{
             temp.m_collider.enabled = true;
             temp = null;
         });
