@@ -98,7 +98,7 @@ public class GameScene : SceneCtrl
 		// starts the game on the next tick.
 		for (int i = 0; i < startCount.Length; i++)
 			startCount[i].SetActive(i == 2);
-		SJPlayer.mainPlaterKillcount = 0;
+		SJPlayer.mainPlayerKillcount = 0;
 		SyncKillCount();
 		TimerManager.AddDelayTimer("delay", 0.5f, (args) =>
 		{
@@ -255,6 +255,6 @@ public class GameScene : SceneCtrl
 
 	public void SyncKillCount()
 	{
-		killCount.text = "X" + SJPlayer.mainPlaterKillcount;
+		killCount.text = "X" + SJPlayer.mainPlayerKillcount;
 	}
 }

@@ -20,7 +20,7 @@ public class SJPlayer : MonoBehaviour
     /// <summary>
     /// Static, so the human's knockout count survives from one round to the next.
     /// </summary>
-    public static int mainPlaterKillcount = 0;
+    public static int mainPlayerKillcount = 0;
     public GameObject NeedAttack;
     public GameObject CheckAttack;
     public Collider m_collider;
@@ -37,7 +37,7 @@ public class SJPlayer : MonoBehaviour
     private bool needChangeDir;
     private bool changeDirCD;
     public Text hudunCount;
-    private Vector3 cliderdir;
+    private Vector3 contactPoint;
     public SJPlayer m_parent;
     public SJPlayer hitedPlayer;
     private float throwDis;
@@ -100,8 +100,8 @@ public class SJPlayer : MonoBehaviour
                 if (needChangeDir)
                 {
                     needChangeDir = false;
-                    _dir.x = transform.position.x - cliderdir.x;
-                    _dir.z = transform.position.z - cliderdir.z;
+                    _dir.x = transform.position.x - contactPoint.x;
+                    _dir.z = transform.position.z - contactPoint.z;
                     _dir = _dir.normalized;
                     OpponentAngle = Mathf.Atan2(_dir.z, _dir.x);
                     OpponentAngle += Random.Range(-45, 45) * Mathf.Deg2Rad;
@@ -141,7 +141,7 @@ public class SJPlayer : MonoBehaviour
         // Layer 10 marks obstacles that should make the AI turn around.
         if(collision.gameObject.layer == 10){
             needChangeDir = true;
-            cliderdir = collision.contacts[0].point;
+            contactPoint = collision.contacts[0].point;
         }
         // Layer 12 is the kill zone. The human falling ends the round; an opponent falling counts
         // as a knockout.
@@ -161,7 +161,7 @@ public class SJPlayer : MonoBehaviour
                 // A knockout counts toward the player's tally only if the human was the last to
                 // grab this fighter.
                 if(beAtteckByPlayer){
-                    mainPlaterKillcount++;
+                    mainPlayerKillcount++;
                     GameScene.instance.SyncKillCount();
                 }
                 AudioManager.PlaySound(4);
